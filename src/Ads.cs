@@ -4,9 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using GoogleMobileAds.Api;
 using System;
-using SimpleJSON;
 using ChartboostSDK;
-using CymeVio;
 
 public class Ads : MonoBehaviour
 {

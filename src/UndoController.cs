@@ -51,12 +51,12 @@ public class UndoController
             else
             {
                 GUIManager.instance.winGame.SetBoxesText(GameManager.instance.totalBoxes, GameManager.instance.boxs.Count);
+                _currBox.Cool();
             }
 
             if (GameManager.instance.world.IsBoxTarget(oldIndexX, oldIndexY))
             {
                 GameManager.instance.totalBoxes--;
-                _currBox.Cool();
 
                 GUIManager.instance.winGame.SetBoxesText(GameManager.instance.totalBoxes, GameManager.instance.boxs.Count);
             }

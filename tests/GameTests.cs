@@ -206,6 +206,17 @@ public class GameTests
     }
 
     [Fact]
+    public void APushFromTargetToTargetKeepsTheCountAndUndoKeepsTheBoxHot()
+    {
+        string[] screens = Play(Level3 + "click btRight\nclick btRight\nclick btRight\nclick btUndo\n");
+        Assert.StartsWith("(sound: move)\n(sound: cool)\n", screens[6]);
+        Assert.Contains("Boxes : 1/2", screens[6]);
+        Assert.Contains("#   @* #", screens[6]);
+        Assert.Contains("Boxes : 1/2", screens[7]);
+        Assert.Contains("#  @*. #", screens[7]);
+    }
+
+    [Fact]
     public void UndoGoesBackAtMost200Moves()
     {
         string moves = string.Concat(Enumerable.Repeat("click btRight\nclick btLeft\n", 101));

@@ -15,6 +15,7 @@ public class Ads : MonoBehaviour
 	[SerializeField] private string vungleID;
 	[SerializeField] private bool enableTestMode;     // Set in inspector to use Test Mode
 	InterstitialAd interstitial;
+	string admobID;
 
 	public enum AdsType { Unity, Admob, Chartboost, Vungle, Other }
 
@@ -87,7 +88,6 @@ public class Ads : MonoBehaviour
 	void InitAdmobAds()
 	{
 		Debug.Log("Init Admob ...");
-		string admobID;
         #if UNITY_ANDROID
 		admobID = AdmobID_Android;
         #elif UNITY_IPHONE
@@ -109,7 +109,7 @@ public class Ads : MonoBehaviour
 	void RequestAdmobInterstitial()
 	{
 		Debug.Log("Request Admob");
-		string adUnitId = AdmobID_Android;
+		string adUnitId = admobID;
 			
 		if (interstitial != null)
 		{

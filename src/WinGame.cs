@@ -49,7 +49,7 @@ public class WinGame : MonoBehaviour
         }
         else
         {
-            t.Complete();
+            t.Kill();
             hand.gameObject.SetActive(show);
         }
     }

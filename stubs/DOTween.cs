@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): linear tweens of a transform's position, moved once a frame
-// by the engine stand-in, with loops, OnComplete and Complete.
+// by the engine stand-in, with loops, OnComplete and Kill.
 using System;
 using UnityEngine;
 
@@ -123,11 +123,11 @@ namespace DG.Tweening
             return new Tweener(target, true, 1, new Vector3(0, endValue), duration);
         }
 
-        // Jumps to the end, runs OnComplete and stops; nothing on a null or finished tween.
-        public static void Complete(this Tween tween)
+        // Stops the tween where it is, without OnComplete; nothing on a null tween.
+        public static void Kill(this Tween tween)
         {
-            if (tween != null && !tween.finished)
-                tween.Finish();
+            if (tween != null)
+                tween.finished = true;
         }
     }
 }

@@ -188,7 +188,7 @@ public class Ads : MonoBehaviour
 		{
 			case AdsType.Unity: ShowUnityAds(); break;
 			case AdsType.Admob: ShowAdMob(); break;
-			case AdsType.Chartboost: ShowAdMob(); break;
+			case AdsType.Chartboost: ShowChartBoostAds(); break;
 			case AdsType.Vungle: ShowAdMob(); break;
 			case AdsType.Other: break;
 		}

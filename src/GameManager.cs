@@ -108,7 +108,7 @@ public class GameManager : MonoBehaviour
         UndoController.Clear();
         boxs.Clear();
 
-        currentLevel = Instantiate(level) as GameObject;
+        currentLevel = Instantiate(level);
         levelScript = currentLevel.GetComponent<Level>();
 
         // The map files are numbered from 1, so level index 0 loads "Maps/<zone name>/w1".

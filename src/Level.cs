@@ -49,7 +49,7 @@ public class Level : MonoBehaviour
                 }
                 else if(tile == WorldMap.BlockType.Player)
                 {
-                    GameObject _player = (GameObject)Instantiate(GameManager.instance.playerPrefab, new Vector3(spacing * i - offset, spacing * j - offset), Quaternion.identity);
+                    GameObject _player = Instantiate(GameManager.instance.playerPrefab, new Vector3(spacing * i - offset, spacing * j - offset), Quaternion.identity);
 
                     _player.GetComponent<Player>().SetInfo(i, j);
                     _player.transform.SetParent(GameManager.instance.objects.transform);
@@ -58,7 +58,7 @@ public class Level : MonoBehaviour
                 }
                 else if (tile == WorldMap.BlockType.Box)
                 {
-                    GameObject _box = (GameObject)Instantiate(GameManager.instance.boxPrefab, new Vector3(spacing * i - offset, spacing * j - offset), Quaternion.identity);
+                    GameObject _box = Instantiate(GameManager.instance.boxPrefab, new Vector3(spacing * i - offset, spacing * j - offset), Quaternion.identity);
 
                     _box.transform.SetParent(GameManager.instance.box.transform);
 
@@ -89,7 +89,7 @@ public class Level : MonoBehaviour
 
                 if (tile == WorldMap.BlockType.BoxTarget)
                 {
-                    GameObject _target = (GameObject)Instantiate(GameManager.instance.targetPrefab, new Vector3(spacing * i - offset, spacing * j - offset), Quaternion.identity);
+                    GameObject _target = Instantiate(GameManager.instance.targetPrefab, new Vector3(spacing * i - offset, spacing * j - offset), Quaternion.identity);
 
                     _target.transform.SetParent(GameManager.instance.target.transform);
                 }

@@ -109,13 +109,12 @@ public class Ads : MonoBehaviour
 	void RequestAdmobInterstitial()
 	{
 		Debug.Log("Request Admob");
-		string adUnitId = admobID;
 			
 		if (interstitial != null)
 		{
 			interstitial.Destroy();
 		}
-		interstitial = new InterstitialAd(adUnitId);
+		interstitial = new InterstitialAd(admobID);
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd(request);
 	}

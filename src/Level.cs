@@ -18,8 +18,7 @@ public class Level : MonoBehaviour
     {
         world = new WorldMap();
 
-        string _level = level;
-        world.LoadMap(_level);
+        world.LoadMap(level);
 
 
         int width = world.Width ;
@@ -30,8 +29,6 @@ public class Level : MonoBehaviour
         // GameManager's offsets use the same spacing.
         float spacing = 1.0f / pixelsPerUnit;
         float offset = 0;
-
-        int n = 0;
 
         for (int i = width - 1; i >= 0; i--)
         {
@@ -93,8 +90,6 @@ public class Level : MonoBehaviour
 
                     _target.transform.SetParent(GameManager.instance.target.transform);
                 }
-
-                n++;
             }
 
 

@@ -224,7 +224,6 @@ public class Player : MonoBehaviour
 
         float pixelsPerUnit = 2.0f;
         float spacing = 1.0f / pixelsPerUnit;
-        float offset = 0;
 
         GameManager.instance.totalMoves++;
         GUIManager.instance.winGame.SetMovesText(GameManager.instance.totalMoves);
@@ -249,7 +248,6 @@ public class Player : MonoBehaviour
     {
         float pixelsPerUnit = 2.0f;
         float spacing = 1.0f / pixelsPerUnit;
-        float offset = 0;
 
         GameManager.instance.world.SetTile(1, _indexX, _indexY, WorldMap.BlockType.Empty);
         _indexX = indexX;

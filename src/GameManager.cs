@@ -132,7 +132,7 @@ public class GameManager : MonoBehaviour
         // target.
         UpdateBoxesCompleted();
 
-        GUIManager.instance.winGame.SetBestText(ZoneManager.instance.currentLevelIndex + 1);
+        GUIManager.instance.winGame.SetLevelText(ZoneManager.instance.currentLevelIndex + 1);
         GUIManager.instance.winGame.SetMovesText(0);
 
         // The swipe hint hand appears only on the first level of the first zone.

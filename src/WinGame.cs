@@ -18,10 +18,7 @@ public class WinGame : MonoBehaviour
         hand.gameObject.SetActive(false);
     }
 
-    /// <summary>
-    /// Shows the level number passed in, not a best score.
-    /// </summary>
-    public void SetBestText(int value)
+    public void SetLevelText(int value)
     {
         txtLevel.text = string.Format("Level : {0}",value);
     }
